@@ -2,7 +2,6 @@
  * Loads the compiled XAML tab page, then sets a dark grey bar text colour on Android only, leaving
  * other platforms at their default.
  */
-using Exchange.Xamarin.Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
