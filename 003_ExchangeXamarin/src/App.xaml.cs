@@ -33,6 +33,11 @@ namespace Exchange.Xamarin
         /// already set; assigning ApiBase later leaves ApiUrl unchanged.
         /// </summary>
         public static string ApiUrl = $"{ApiBase}/dapi/";
+        /// <summary>
+        /// The two country lookups at start-up: the public IP, then that IP's geolocation.
+        /// </summary>
+        public static string PublicIpUrl = "https://api.ipify.org?format=json";
+        public static string GeolocationUrl = "https://geo.ipify.org/api/v1";
 
 
 
@@ -52,6 +57,7 @@ namespace Exchange.Xamarin
                     {
                         AddTimestampToRequests = true
                     })
+                    .UseNavigationMainPage<Components.ContainerViewModel, Components.ContainerView>()
 );
 
                 // Relies on builder.Run having set MainPage to a NavigationPage; any other page

@@ -174,18 +174,18 @@ namespace Exchange.Xamarin.Components
 
         const string API_KEY = "YOUR_IPIFY_API_KEY";
         /// <summary>
-        /// Makes two requests: the public IP from ipify, then a geolocation query for that IP. An
+        /// Makes two requests: the public IP from App.PublicIpUrl, then App.GeolocationUrl for that IP. An
         /// invalid reply or a missing ip or location.country field throws, which OnInitialization
         /// catches.
         /// </summary>
         private async Task<string> GetCountry() 
         {
             var http = new System.Net.Http.HttpClient();
-            var ipResult =await http.GetAsync("https://api.ipify.org?format=json");
+            var ipResult =await http.GetAsync(App.PublicIpUrl);
             var ipContent =await  ipResult.Content.ReadAsStringAsync();
             var ip =  JObject.Parse(ipContent)["ip"].Value<string>();
 
-            var locationResult = await http.GetAsync($"https://geo.ipify.org/api/v1?apiKey={API_KEY}&ipAddress={ip}");
+            var locationResult = await http.GetAsync($"{App.GeolocationUrl}?apiKey={API_KEY}&ipAddress={ip}");
             var locationContent = await locationResult.Content.ReadAsStringAsync();
             var country= JObject.Parse(locationContent)["location"]["country"].Value<string>();
             return country;
