@@ -148,11 +148,11 @@ public class Host : IPlatformServices, IPushNotificationService, ISystemResource
             screen.AppendLine(text);
         if (element is RadCartesianChart chart)
         {
-            foreach (var series in chart.Series)
+            foreach (var (series, number) in chart.Series.Select((series, i) => (series, i + 1)))
             {
                 var points = (series.ItemsSource ?? Array.Empty<object>()).Cast<object>().Select(point =>
                     $"{Read(point, series.CategoryBinding):yyyy-MM-dd} {Read(point, series.ValueBinding)}");
-                screen.AppendLine("series: " + string.Join(", ", points));
+                screen.AppendLine($"series {number}: " + string.Join(", ", points));
             }
         }
         foreach (var child in ((IElementController)element).LogicalChildren)

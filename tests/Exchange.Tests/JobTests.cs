@@ -32,10 +32,12 @@ public class JobTests : IAsyncLifetime
         File.Delete(_data);
     }
 
-    void SetDollarBuy(decimal buy)
+    void SetDollarBuy(decimal buy) => EditData(data => data["Currencies"]![0]!["Buy"] = buy);
+
+    void EditData(Action<JsonNode> edit)
     {
         var data = JsonNode.Parse(File.ReadAllText(_data))!;
-        data["Currencies"]![0]!["Buy"] = buy;
+        edit(data);
         File.WriteAllText(_data, data.ToJsonString());
     }
 
@@ -107,5 +109,20 @@ public class JobTests : IAsyncLifetime
     public void UpdateOpensTheStoreListing()
     {
         Assert.StartsWith("open: https://play.google.com/store/apps/details?id=com.example.ratesapp", new Host(_url).Run("tap 3"));
+    }
+
+    [Fact]
+    public void ChartsTabShowsTheLastMonthsChangesAndRefreshes()
+    {
+        var host = new Host(_url);
+        var screen = host.Run("tab 2");
+        Assert.Contains("tabs: 1 العملات  [2 المخططات]", screen);
+        Assert.Matches(@"series 1: \S+ 12700, \S+ 12800, \S+ 12950\n", screen);
+        Assert.Matches(@"series 2: \S+ 13900, \S+ 14020, \S+ 14020\n", screen);
+        Assert.Matches(@"series 3: \S+ 12900, \S+ 13150, \S+ 13100\n", screen);
+        Assert.Matches(@"series 4: \S+ 14050, \S+ 14100, \S+ 14200\n", screen);
+
+        EditData(data => data["Changes"]!.AsArray().Add(new JsonObject { ["Id"] = 8, ["CurrencyId"] = 0, ["DaysAgo"] = 0, ["Buy"] = 13005, ["Sell"] = 13200 }));
+        Assert.Matches(@"series 1: \S+ 12700, \S+ 12800, \S+ 12950, \S+ 13005\n", host.Run("tap 1"));
     }
 }

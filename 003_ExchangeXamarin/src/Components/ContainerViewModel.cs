@@ -1,9 +1,10 @@
 /*
  * Backs the tabbed container page, whose toolbar binds to the commands here to open pages, open
  * external links or refresh prices. Each command is built the first time the binding reads it.
- * During initialization the currency-prices child view model is created, its default view is
- * exposed through CurrencyPricesView as the tab's content, and the child is then initialized.
- * Refresh forwards to that child, so it relies on initialization having run first.
+ * During initialization the currency-prices and charts child view models are created, their
+ * default views are exposed through CurrencyPricesView and ChartsView as the tabs' content, and
+ * each child is then initialized. Refresh forwards to both children, so it relies on
+ * initialization having run first.
  */
 using System;
 using System.Threading.Tasks;
@@ -94,13 +95,14 @@ namespace Exchange.Xamarin.Components
         #region Commands Methods
 
         /// <summary>
-        /// Waits for the child view model's price reload; throws NullReferenceException if run
-        /// before OnInitialization sets that field.
+        /// Waits for the child view models' price and chart reloads; throws NullReferenceException
+        /// if run before OnInitialization sets those fields.
         /// </summary>
         private async Task Refresh()
         {
             await Task.WhenAll(
-               _currencyPricesViewModel.Refresh());
+               _currencyPricesViewModel.Refresh(),
+               _chartsViewModel.Refresh());
         }
 
         public void About()
@@ -159,6 +161,9 @@ namespace Exchange.Xamarin.Components
             _currencyPricesViewModel = CreateViewModel<CurrencyPricesViewModel>();
             CurrencyPricesView = _currencyPricesViewModel.GetDefaultView();
             _currencyPricesViewModel.Initialize(false);
+            _chartsViewModel = CreateViewModel<ChartsViewModel>();
+            ChartsView = _chartsViewModel.GetDefaultView();
+            _chartsViewModel.Initialize(false);
         }
 
         #endregion Overrides
