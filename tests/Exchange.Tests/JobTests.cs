@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using AndroidHost;
@@ -30,6 +31,12 @@ public class JobTests : IAsyncLifetime
     {
         await _server.App.StopAsync();
         File.Delete(_data);
+    }
+
+    void WaitForDevice()
+    {
+        for (var i = 0; i < 100 && _server.Devices.Count == 0; i++)
+            Thread.Sleep(100);
     }
 
     void SetDollarBuy(decimal buy) => EditData(data => data["Currencies"]![0]!["Buy"] = buy);
@@ -124,5 +131,33 @@ public class JobTests : IAsyncLifetime
 
         EditData(data => data["Changes"]!.AsArray().Add(new JsonObject { ["Id"] = 8, ["CurrencyId"] = 0, ["DaysAgo"] = 0, ["Buy"] = 13005, ["Sell"] = 13200 }));
         Assert.Matches(@"series 1: \S+ 12700, \S+ 12800, \S+ 12950, \S+ 13005\n", host.Run("tap 1"));
+    }
+
+    [Fact]
+    public void StartRegistersTheDeviceWithItsCountry()
+    {
+        var host = new Host(_url);
+        WaitForDevice();
+        var device = Assert.Single(_server.Devices);
+        Assert.Equal("SY", (string?)device["Country"]);
+        Assert.Equal(host.Token, (string?)device["Token"]);
+        Assert.Equal("Android", (string?)device["DeviceType"]);
+    }
+
+    [Fact]
+    public void ARefreshedTokenIsSent()
+    {
+        var host = new Host(_url);
+        WaitForDevice();
+        host.Run("token");
+        Assert.Equal(host.Token, Assert.Single(_server.Tokens));
+    }
+
+    [Fact]
+    public void AFailedLookupRegistersWithNoCountry()
+    {
+        new Host(_url, "http://127.0.0.1:1");
+        WaitForDevice();
+        Assert.Equal("n/a", (string?)Assert.Single(_server.Devices)["Country"]);
     }
 }

@@ -3,7 +3,8 @@
  * bindable properties, and registers the device for push notifications at startup.
  * OnInitialization records the version, runs Refresh, subscribes Refresh to app resume, then sends
  * a NotificationDevice built from device info, the push token and a country looked up by public
- * IP. Refresh reports failure through Message instead of throwing.
+ * IP, and sends each refreshed push token. Refresh reports failure through Message instead of
+ * throwing.
  */
 using Coddee.Xamarin.Forms;
 using Exchange.Models;
@@ -142,6 +143,19 @@ namespace Exchange.Xamarin.Components
                 }
                var pushService= DependencyService.Get<IPushNotificationService>();
                 var deviceRepository = GetRepository<INotificationDeviceRepository>();
+                // Each token the platform refreshes is sent on; a failure is only written to the
+                // console.
+                pushService.TokenRefreshed += async (sender, token) =>
+                {
+                    try
+                    {
+                        await deviceRepository.AddToken(token);
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine(e);
+                    }
+                };
                 // TimeOffset is TimeSpan text, e.g. "03:00:00" for UTC+3 or "-05:00:00" for UTC-5.
                 await deviceRepository.AddDevice(
                     new NotificationDevice()
