@@ -5,7 +5,6 @@
  * real App and prints its current screen as text. Opening an address prints it; a fb: link throws,
  * as on a device without that app.
  */
-using System.Collections;
 using System.Collections.Concurrent;
 using System.Reflection;
 using System.Text;
@@ -98,18 +97,19 @@ public class Host : IPlatformServices, IPushNotificationService, ISystemResource
             }
         });
         WaitUntilQuiet();
-        var screen = new StringBuilder();
+        var printed = new TaskCompletionSource<string>();
         BeginInvokeOnMainThread(() =>
         {
+            var screen = new StringBuilder();
             lock (_log)
             {
                 screen.Append(_log);
                 _log.Clear();
             }
             PrintScreen(screen);
+            printed.SetResult(screen.ToString());
         });
-        WaitUntilQuiet();
-        return screen.ToString();
+        return printed.Task.Result;
     }
 
     void WaitUntilQuiet()

@@ -72,22 +72,15 @@ public class JobTests : IAsyncLifetime
         Assert.Contains("تأكد من الاتصال بالانترنت.", host.Run("tap 1"));
     }
 
-    [Fact]
-    public void RefreshShowsChangedPrices()
+    [Theory]
+    [InlineData("tap 1")]
+    [InlineData("resume")]
+    public void RefreshAndResumeShowChangedPrices(string command)
     {
         var host = new Host(_url);
         host.Run("show");
         SetDollarBuy(13005);
-        Assert.Contains("13005.00", host.Run("tap 1"));
-    }
-
-    [Fact]
-    public void ResumeReloadsThePrices()
-    {
-        var host = new Host(_url);
-        host.Run("show");
-        SetDollarBuy(13005);
-        Assert.Contains("13005.00", host.Run("resume"));
+        Assert.Contains("13005.00", host.Run(command));
     }
 
     [Fact]
