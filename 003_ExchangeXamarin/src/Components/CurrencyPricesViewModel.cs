@@ -103,6 +103,7 @@ namespace Exchange.Xamarin.Components
                     // Converted to local time; hh is the 12-hour clock, so 14:05 shows as 02:05
                     // with the designator from tt.
                     LastUpdate =lastUpdate.ToLocalTime().ToString("yyyy/MM/dd hh:mm tt");
+                    Message = null;
                     Refreshing = false;
                     ShowList = true;
                 }
@@ -194,12 +195,12 @@ namespace Exchange.Xamarin.Components
         /// </summary>
         private async Task<string> GetCountry() 
         {
-            var http = new System.Net.Http.HttpClient();
-            var ipResult =await http.GetAsync(App.PublicIpUrl);
+            using var http = new System.Net.Http.HttpClient();
+            using var ipResult =await http.GetAsync(App.PublicIpUrl);
             var ipContent =await  ipResult.Content.ReadAsStringAsync();
             var ip =  JObject.Parse(ipContent)["ip"].Value<string>();
 
-            var locationResult = await http.GetAsync($"{App.GeolocationUrl}?apiKey={API_KEY}&ipAddress={ip}");
+            using var locationResult = await http.GetAsync($"{App.GeolocationUrl}?apiKey={API_KEY}&ipAddress={ip}");
             var locationContent = await locationResult.Content.ReadAsStringAsync();
             var country= JObject.Parse(locationContent)["location"]["country"].Value<string>();
             return country;
