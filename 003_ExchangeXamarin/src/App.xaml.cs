@@ -62,7 +62,7 @@ namespace Exchange.Xamarin
 
                 // Relies on builder.Run having set MainPage to a NavigationPage; any other page
                 // makes the cast throw.
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     ((NavigationPage)this.MainPage).BarBackgroundColor = Color.FromHex("#eaeaea");
                     ((NavigationPage)this.MainPage).BarTextColor = Color.FromHex("#3d3d3d");

@@ -96,9 +96,9 @@ namespace Exchange.Xamarin.Components
                     // Id 0 is taken as the dollar and Id 1 as the euro; if no price has that Id,
                     // null reaches the constructor.
                     Dollar = new CurrencyViewModel(prices.FirstOrDefault(e => e.Id == 0));
-                    Euro = new CurrencyViewModel(prices.FirstOrDefault(e => e.Id == 1)); ;
-                    var variabelRepository = GetRepository<IVariableRepository>();
-                    Note = await variabelRepository.GetValue("note");
+                    Euro = new CurrencyViewModel(prices.FirstOrDefault(e => e.Id == 1));
+                    var variableRepository = GetRepository<IVariableRepository>();
+                    Note = await variableRepository.GetValue("note");
                     var lastUpdate = await currencyRepository.GetLastUpdate();
                     // Converted to local time; hh is the 12-hour clock, so 14:05 shows as 02:05
                     // with the designator from tt.
@@ -134,10 +134,10 @@ namespace Exchange.Xamarin.Components
             try
             {
                 // Country lookup failures are swallowed so the device still registers with "n/a".
-                string contury = "n/a";
+                string country = "n/a";
                 try
                 {
-                    contury= await GetCountry();
+                    country= await GetCountry();
                 }
                 catch (Exception)
                 {
@@ -168,7 +168,7 @@ namespace Exchange.Xamarin.Components
                         OsVersion= DeviceInfo.VersionString,
                         DeviceBrand=DeviceInfo.Manufacturer,
                         DeviceName=DeviceInfo.Name,
-                        Country=contury
+                        Country=country
                     }
                  );
             }
@@ -202,8 +202,7 @@ namespace Exchange.Xamarin.Components
 
             using var locationResult = await http.GetAsync($"{App.GeolocationUrl}?apiKey={API_KEY}&ipAddress={ip}");
             var locationContent = await locationResult.Content.ReadAsStringAsync();
-            var country= JObject.Parse(locationContent)["location"]["country"].Value<string>();
-            return country;
+            return JObject.Parse(locationContent)["location"]["country"].Value<string>();
         }
     }
 }
