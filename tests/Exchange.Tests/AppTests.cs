@@ -11,9 +11,9 @@ namespace Exchange.Tests;
 
 /// <summary>
 /// Each test starts the rates server stand-in on a free port with its own copy of the data file,
-/// then the real App in the Android host stand-in, and uses a job as a user would.
+/// then the real App in the Android host stand-in, and uses a feature as a user would.
 /// </summary>
-public class JobTests : IAsyncLifetime
+public class AppTests : IAsyncLifetime
 {
     readonly string _data = Path.GetTempFileName();
     RatesServer.RatesServer _server = null!;
